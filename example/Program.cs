@@ -119,6 +119,12 @@ public static class Program
             case Dropdown d:
                 return $"dropdown {d.value} \"{(d.options.Count > 0 ? d.options[d.value].text : "")}\" of " +
                     string.Join("|", d.options.Select(o => o.text)) + (d.interactable ? "" : " (locked)");
+            case Animator a:
+                return $"animator {a.StateName}" + string.Concat(a.bools.Select(p => $" {p.Key}={p.Value}"))
+                    + string.Concat(a.ints.Select(p => $" {p.Key}={p.Value}")) + string.Concat(a.triggers.Select(t => $" {t}!"));
+            case AudioSource s: return "last sound " + (s.lastPlayed ? s.lastPlayed.name : "none");
+            case EnemyScript e: return "lives " + e.vida;
+            case OniScript o: return "lives " + o.vidas;
             default: return null;
         }
     }

@@ -95,6 +95,7 @@ public static partial class Scenes
         var go = new GameObject(name);
         if (parent) go.transform.parent = parent.transform;
         go.transform.localPosition = local;
+        go.transform.localEulerAngles = Vector3.zero;
         return go;
     }
 

@@ -43,11 +43,10 @@ public class lineas : MonoBehaviour
         if (other.gameObject.tag == "Enemy")
         {
             Debug.Log("Dentro");
-            if (!items.Contains(other.gameObject))
+            if (items.Contains(other.gameObject))
             {
-                // The list is replaced only when the exiting object is not already in it; a listed
-                // enemy leaving stays in the list.
-                items = new List<GameObject>();
+                // A listed enemy leaving the lane is taken off the list.
+                items.Remove(other.gameObject);
             }
 
 

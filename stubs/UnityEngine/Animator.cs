@@ -91,6 +91,8 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(Current?.name);
 
+        internal string StateName => Current?.name;
+
         AnimState Current => state ?? runtimeAnimatorController?.states.FirstOrDefault();
 
         bool Ready(AnimState s) =>
