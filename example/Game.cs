@@ -71,6 +71,7 @@ public static partial class Scenes
         banner.AddComponent<Animator>().runtimeAnimatorController = bannerAnimation;
         banner.AddComponent<CanvasStartGame>().nombreAnim = "Inicio";
         Make("TextoInicio", banner).AddComponent<Text>().text = "Listo!";
+        Effects();
     }
 
     static void Hero()

@@ -125,6 +125,9 @@ public static class Program
             case AudioSource s: return "last sound " + (s.lastPlayed ? s.lastPlayed.name : "none");
             case EnemyScript e: return "lives " + e.vida;
             case OniScript o: return "lives " + o.vidas;
+            case ParticleSystem p: return "particles " + (p.isPlaying ? "playing" : "stopped");
+            case Renderer r: return "texture offset " + string.Join(" ", r.materials.Select(m => m.GetTextureOffset("_MainTex")));
+            case Behaviour b when !b.enabled: return b.GetType().Name + " off";
             default: return null;
         }
     }
