@@ -37,7 +37,7 @@ public static partial class Scenes
         var gameOver = Make("PanelGameOver");
         var gameOverMenu = gameOver.AddComponent<MenuPrincipal>();
         Make("ScoreFinal", Make("Marco", gameOver)).AddComponent<Text>();
-        Button("Reintentar", gameOver, gameOverMenu.cargarPartida);
+        Button("Jugar", gameOver, gameOverMenu.cargarPartida);
         Button("Menu", gameOver, gameOverMenu.cargarMenuPrincipal);
 
         var manager = Make("GameManager").AddComponent<GameManager>();

@@ -123,8 +123,9 @@ public static class Program
                 return $"animator {a.StateName}" + string.Concat(a.bools.Select(p => $" {p.Key}={p.Value}"))
                     + string.Concat(a.ints.Select(p => $" {p.Key}={p.Value}")) + string.Concat(a.triggers.Select(t => $" {t}!"));
             case AudioSource s: return "last sound " + (s.lastPlayed ? s.lastPlayed.name : "none");
-            case EnemyScript e: return "lives " + e.vida;
-            case OniScript o: return "lives " + o.vidas;
+            case EnemyScript e: return "lives " + e.vida + (e.Stop ? " (frozen)" : "");
+            case OniScript o: return "lives " + o.vidas + (o.Stop ? " (frozen)" : "");
+            case SpawnerEnemy s: return "spawner" + (s.Stop ? " (stopped)" : "");
             case ParticleSystem p: return "particles " + (p.isPlaying ? "playing" : "stopped");
             case Renderer r: return "texture offset " + string.Join(" ", r.materials.Select(m => m.GetTextureOffset("_MainTex")));
             case Behaviour b when !b.enabled: return b.GetType().Name + " off";

@@ -57,7 +57,7 @@ public class GameTests
         Play.Keys(KeyCode.Escape);
         Assert.Null(Play.Find("CanvasEsc(Clone)"));
 
-        Play.Click("Reintentar");
+        Play.Click("Jugar");
         Play.Frames(12);
         Assert.Equal(2, Engine.scene);
         Assert.Equal(1, Time.timeScale);

@@ -45,7 +45,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1, drag;
-        public bool useGravity = true, isKinematic;
         public Vector3 velocity;
 
         public void AddForce(Vector3 force) => velocity += force * (Engine.FixedStep / mass);
@@ -143,8 +142,8 @@ namespace UnityEngine
         {
             foreach (var body in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
             {
-                if (body.isKinematic || body.destroyed) continue;
-                if (body.useGravity) body.velocity += gravity * dt;
+                if (body.destroyed) continue;
+                body.velocity += gravity * dt;
                 body.velocity *= Math.Max(0, 1 - body.drag * dt);
                 var stopped = Move(body.gameObject, body.velocity * dt);
                 for (int k = 0; k < 3; k++)
