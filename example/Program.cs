@@ -28,7 +28,7 @@ public static class Program
             {
                 Run(words);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is ArgumentNullException)
             {
                 Console.WriteLine(Help);
             }
