@@ -97,6 +97,7 @@ public class CanvasOp : MonoBehaviour
         
         resolutionDropdown.ClearOptions();
         resolutionDropdown.AddOptions(options);
+        resolutionDropdown.value = currentResolutionIndex;
         resolutionDropdown.RefreshShownValue();
         // Vsync is set before LoadOps so the toggle has the saved state even when LoadOps skips
         // loading.

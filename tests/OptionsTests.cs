@@ -17,6 +17,7 @@ public class OptionsTests
     {
         Play.Open(0);
         Play.Click("Opciones");
+        Assert.Equal(2, Play.Get<Dropdown>("Resolucion").value);
         Play.Click("VSync");
         Play.Click("VolumenMaster", "0.5");
         Play.Click("Guardar");
@@ -26,6 +27,7 @@ public class OptionsTests
         Play.Open(0, Application.persistentDataPath);
         Assert.Equal(1, QualitySettings.vSyncCount);
         Assert.Equal(60, Application.targetFrameRate);
+        Assert.Equal("1920 x 1080", Screen.currentResolution.ToString());
         Assert.Equal(-6.02f, Volume("VolumeMaster"), 2);
         Assert.Null(Play.Find("CanvasOpciones(Clone)"));
         Assert.Equal(0, Engine.errors);
