@@ -254,10 +254,9 @@ public class EnemyScript : MonoBehaviour
         if (other.gameObject.tag == "patada")
 
         {
-            if (gameManager.Script_Character.Damage)
+            if (gameManager.Script_Character.Damage && vida >= 1)
             {
 
-                // Assumes vida is at least 1; at zero GetChild(-1) throws.
                 this.panelVidas.transform.GetChild(vida - 1).GetComponent<Image>().color = new Color(0, 0, 0, 100);
                 vida--;
 

@@ -104,6 +104,7 @@ public class GameTests
             Play.Seconds(1.5f);
         }
         Assert.False(enemy);
+        Assert.Equal(0, Engine.errors);
     }
 
     [Fact]
