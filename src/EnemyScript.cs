@@ -204,7 +204,7 @@ public class EnemyScript : MonoBehaviour
 
             if (golpeEspalda)
             {
-                enemigoTP(-distanciaMinima, -Vector3.right);
+                enemigoTP(-distanciaMinima, Vector3.right);
             }
 
         }
@@ -432,7 +432,11 @@ public class EnemyScript : MonoBehaviour
                    go_Character.transform.localPosition + gameManager.Script_Character.raycastVectors,
                    direc * dis, Color.blue);
 
-            distanciaMinima += 0.1f;
+            this.transform.localPosition = gobjc + new Vector3(dis, 1, 0);
+
+            golpeEspalda = false;
+            golpeFrente = false;
+            distanciaMinima = distanciaEsquinve;
         }
 
     }

@@ -126,9 +126,8 @@ public class OniScript : MonoBehaviour
 
 
 
-        // While the timer is non-negative both rolls are redrawn and the timer reset, so this
-        // branch runs every frame in practice.
-        if (tiempoRefrescarUltiSave >= 0)
+        // Once the timer runs out both rolls are redrawn and the timer reset.
+        if (tiempoRefrescarUltiSave <= 0)
         {
             randonAtaqueUlti1 = Random.Range(0, 500);
             randonAtaqueUlti2 = Random.Range(0, 500);
@@ -230,7 +229,7 @@ public class OniScript : MonoBehaviour
 
             if (golpeEspalda)
             {
-                enemigoTP(-distanciaMinima, -Vector3.right);
+                enemigoTP(-distanciaMinima, Vector3.right);
             }
             var vector = Quaternion.LookRotation(gameManager.Go_Character.transform.position - this.transform.position);
             vector.x = 0;
@@ -282,9 +281,8 @@ public class OniScript : MonoBehaviour
             if (gameManager.Script_Character.Damage)
             {
 
-                // Destroy is deferred to the end of the frame, so the code below still runs and
-                // fails at vidas - 1 when vidas is 0.
-                if (vidas <= 0) Destroy(this.gameObject);
+                // Destroy is deferred to the end of the frame, so a hit at 0 lives returns at once.
+                if (vidas <= 0) { Destroy(this.gameObject); return; }
 
                 this.panelVidas.transform.GetChild(vidas - 1).GetComponent<Image>().color = new Color(0, 0, 0, 100);
                 vidas--;
@@ -392,7 +390,11 @@ public class OniScript : MonoBehaviour
                    go_Character.transform.localPosition + gameManager.Script_Character.raycastVectors,
                    direc * dis, Color.blue);
 
-            distanciaMinima += 0.1f;
+            this.transform.localPosition = gobjc + new Vector3(dis, 0.5f, 0);
+            rig.AddForce(-this.transform.forward * 90);
+            golpeEspalda = false;
+            golpeFrente = false;
+            distanciaMinima = distanciaEsquinve;
         }
 
     }

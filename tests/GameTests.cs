@@ -167,6 +167,30 @@ public class GameTests
     }
 
     [Fact]
+    public void A_struck_enemy_or_oni_reappears_beside_the_hero_where_no_wall_ends_the_stage()
+    {
+        OpenWithoutSpawns();
+        Object.Destroy(Play.Find("ParedDerecha"));
+        Object.Destroy(Play.Find("ParedIzquierda"));
+        var enemy = Spawn("SpawnerDerecha", 4).GetComponent<EnemyScript>();
+        Play.Seconds(1.5f);
+        Play.Keys(KeyCode.D);
+        Play.Seconds(0.5f);
+        Assert.Equal(2, enemy.vida);
+        Assert.InRange(System.Math.Abs(enemy.transform.position.x), 1, 2.5f);
+        Assert.InRange(enemy.transform.position.y, -0.1f, 1.1f);
+
+        Object.Destroy(enemy.gameObject);
+        var oni = Spawn("SpawnerOni", 7).GetComponent<OniScript>();
+        Play.Seconds(6);
+        Play.Keys(KeyCode.D);
+        Play.Seconds(0.5f);
+        Assert.Equal(4, oni.vidas);
+        Assert.True(System.Math.Abs(oni.transform.position.x) > 2.5f);
+        Assert.InRange(oni.transform.position.y, -0.1f, 1.1f);
+    }
+
+    [Fact]
     public void A_spawner_waits_whole_seconds_and_the_oni_spawner_keeps_one_oni()
     {
         Play.Open(2);
