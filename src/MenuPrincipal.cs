@@ -97,14 +97,13 @@ public class MenuPrincipal : MonoBehaviour
     /// </summary>
     public void activarCanvas()
     {
-        var canvas = canvasCreditos;
-        if (canvas.activeSelf)
+        if (canvasCreditos.activeSelf)
         {
-            canvas.SetActive(false);
+            canvasCreditos.SetActive(false);
         }
-        else if (!canvas.activeSelf)
+        else if (!canvasCreditos.activeSelf)
         {
-            canvas.SetActive(true);
+            canvasCreditos.SetActive(true);
         }
     }
 }

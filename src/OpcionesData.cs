@@ -70,8 +70,7 @@ public static class SaveOpciones
         {
           try
           {
-              OpcionesData data = JsonUtility.FromJson<OpcionesData>(File.ReadAllText(path));
-              return data;
+              return JsonUtility.FromJson<OpcionesData>(File.ReadAllText(path));
           }
           catch (System.ArgumentException)
           {
