@@ -39,7 +39,7 @@ public class EnemyScript : MonoBehaviour
 
     GameObject go_Character;
 
-    float nunRandon;
+    float tiempoDeAtaque;
 
     public float distanciaEsquinve;
 
@@ -95,8 +95,8 @@ public class EnemyScript : MonoBehaviour
         crearIconosVida(vida);
 
         // Float overload includes both bounds, so the delay lies in [min, max].
-        nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-        tiempoPasado = nunRandon;
+        tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+        tiempoPasado = tiempoDeAtaque;
 
         go_CanvasAvisoAtaqueEnemigo.SetActive(false);
 
@@ -155,7 +155,7 @@ public class EnemyScript : MonoBehaviour
 
                     // Example: delay 4 s gives the warning and attack trigger once 2 s remain, and
                     // the trigger is re-set every step until the timer resets.
-                    if (tiempoPasado <= nunRandon / 2)
+                    if (tiempoPasado <= tiempoDeAtaque / 2)
                     {
                         go_CanvasAvisoAtaqueEnemigo.SetActive(true);
                         anim_Enemigo.SetTrigger("IsAtaque");
@@ -167,8 +167,8 @@ public class EnemyScript : MonoBehaviour
                     if (tiempoPasado <= 0)
                     {
 
-                        nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-                        tiempoPasado = nunRandon;
+                        tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+                        tiempoPasado = tiempoDeAtaque;
 
                     }
 
@@ -263,8 +263,8 @@ public class EnemyScript : MonoBehaviour
                 gameManager.Score += scoreDano;
 
                 // Being hit restarts the attack countdown, delaying the next warning.
-                nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-                tiempoPasado = nunRandon;
+                tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+                tiempoPasado = tiempoDeAtaque;
 
                 anim_Enemigo.SetTrigger("IsDano");
 
@@ -300,8 +300,8 @@ public class EnemyScript : MonoBehaviour
                 // return beside the player.
                 this.transform.position = sacarEnemigoDeScena.transform.position;
 
-                nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-                tiempoPasado = nunRandon;
+                tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+                tiempoPasado = tiempoDeAtaque;
 
                 anim_Enemigo.SetTrigger("IsDano");
                 if (vida > 0)
@@ -364,8 +364,8 @@ public class EnemyScript : MonoBehaviour
             gameManager.Images_VidasCharacter[gameManager.ToquesDelEnemigo].color = new Color(0, 0, 0, 100);
             gameManager.ToquesDelEnemigo++;
 
-            nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-            tiempoPasado = nunRandon;
+            tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+            tiempoPasado = tiempoDeAtaque;
         }
         go_CanvasAvisoAtaqueEnemigo.SetActive(false);
 

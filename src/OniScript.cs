@@ -34,7 +34,7 @@ public class OniScript : MonoBehaviour
     public int vidas;
     public GameObject iconoVida;
 
-    float nunRandon;
+    float tiempoDeAtaque;
 
     float tiempoPasado;
 
@@ -101,8 +101,8 @@ public class OniScript : MonoBehaviour
         audioGolpes = GetComponent<AudioSource>();
 
         sacarEnemigoDeScena = GameObject.FindWithTag("SacarEnemigoDeScenaTag");
-        nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-        tiempoPasado = nunRandon;
+        tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+        tiempoPasado = tiempoDeAtaque;
 
         tiempoRefrescarUltiSave = tiempoRefrescarUlti;
 
@@ -291,8 +291,8 @@ public class OniScript : MonoBehaviour
 
                 this.transform.position = sacarEnemigoDeScena.transform.position;
 
-                nunRandon = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
-                tiempoPasado = nunRandon;
+                tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
+                tiempoPasado = tiempoDeAtaque;
 
                 anin.SetTrigger("Dano");
                 // Unlike EnemyScript, points are granted only for non-lethal hits.
