@@ -15,7 +15,7 @@ public class OniScript : MonoBehaviour
 
     public LayerMask laterMask;
 
-    Animator anin;
+    Animator anim;
 
     Rigidbody rig;
 
@@ -78,7 +78,7 @@ public class OniScript : MonoBehaviour
     void Start()
     {
 
-        anin = GetComponent<Animator>();
+        anim = GetComponent<Animator>();
         rig = GetComponent<Rigidbody>();
         gameManager = GameObject.FindWithTag("GameManager").GetComponent<GameManager>();
 
@@ -139,8 +139,8 @@ public class OniScript : MonoBehaviour
 
         if (stop || gameManager.Anim_Character.GetBool("IsDead"))
         {
-            anin.SetBool("Caminar", false);
-            anin.SetBool("IsAtaque", false);
+            anim.SetBool("Caminar", false);
+            anim.SetBool("IsAtaque", false);
         }
         if (!stop && !gameManager.Anim_Character.GetBool("IsDead"))
         {
@@ -171,9 +171,9 @@ public class OniScript : MonoBehaviour
                         // check.
                         if (randonAtaqueUlti1 == randonAtaqueUlti2)
                         {
-                            anin.SetBool("Caminar", false);
-                            anin.SetBool("IsAtaque", false);
-                            anin.SetTrigger("GolpeFuerte");
+                            anim.SetBool("Caminar", false);
+                            anim.SetBool("IsAtaque", false);
+                            anim.SetTrigger("GolpeFuerte");
                             randonAtaqueUlti1 = Random.Range(0, 500);
                             randonAtaqueUlti2 = Random.Range(0, 500);
 
@@ -181,8 +181,8 @@ public class OniScript : MonoBehaviour
                         else
                         {
 
-                            anin.SetBool("Caminar", false);
-                            anin.SetBool("IsAtaque", true);
+                            anim.SetBool("Caminar", false);
+                            anim.SetBool("IsAtaque", true);
                         }
 
 
@@ -193,8 +193,8 @@ public class OniScript : MonoBehaviour
                     else if (hit.transform.gameObject.name != this.gameObject.name)
                     {
 
-                        anin.SetBool("Caminar", false);
-                        anin.SetBool("IsAtaque", false);
+                        anim.SetBool("Caminar", false);
+                        anim.SetBool("IsAtaque", false);
                     }
 
 
@@ -203,7 +203,7 @@ public class OniScript : MonoBehaviour
                 {
                     if (hit.transform.gameObject.name != this.gameObject.name)
                     {
-                        anin.SetBool("Caminar", true);
+                        anim.SetBool("Caminar", true);
                         // Untagging the mace outside the attack keeps a leftover tag from hurting
                         // the player.
                         go_mazo.tag = "Untagged";
@@ -216,8 +216,8 @@ public class OniScript : MonoBehaviour
             }
             else
             {
-                anin.SetBool("Caminar", true);
-                anin.SetBool("IsAtaque", false);
+                anim.SetBool("Caminar", true);
+                anim.SetBool("IsAtaque", false);
                 go_CanvasAvisoAtaqueEnemigo.SetActive(false);
             }
 
@@ -243,7 +243,7 @@ public class OniScript : MonoBehaviour
         }
         else
         {
-            anin.SetBool("Caminar", false);
+            anim.SetBool("Caminar", false);
             go_mazo.tag = "Untagged";
         }
 
@@ -294,7 +294,7 @@ public class OniScript : MonoBehaviour
                 tiempoDeAtaque = Random.Range(tiempoDeAtaqueMinimo, tiempoDeAtaqueMaximo);
                 tiempoPasado = tiempoDeAtaque;
 
-                anin.SetTrigger("Dano");
+                anim.SetTrigger("Dano");
                 // Unlike EnemyScript, points are granted only for non-lethal hits.
                 if (vidas > 0)
                 {
