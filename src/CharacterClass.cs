@@ -212,13 +212,13 @@ public static class CharacterClass
 
 
         }
-        script.SpwawnList = GameObject.FindGameObjectsWithTag("EnemySpawn");
-        for (int i = 0; i < script.SpwawnList.Length; i++)
+        script.SpawnList = GameObject.FindGameObjectsWithTag("EnemySpawn");
+        for (int i = 0; i < script.SpawnList.Length; i++)
         {
             Debug.Log("S");
 
             // Every EnemySpawn-tagged object needs a SpawnerEnemy component, or this line throws.
-            script.SpwawnList[i].GetComponent<SpawnerEnemy>().Stop = true;
+            script.SpawnList[i].GetComponent<SpawnerEnemy>().Stop = true;
 
         }
         script.Script_Character.HabilidadWActiva = true;
@@ -243,12 +243,12 @@ public static class CharacterClass
                 script.EnemyList[i].GetComponent<OniScript>().Stop = false;
             }
         }
-        script.SpwawnList = GameObject.FindGameObjectsWithTag("EnemySpawn");
-        for (int i = 0; i < script.SpwawnList.Length; i++)
+        script.SpawnList = GameObject.FindGameObjectsWithTag("EnemySpawn");
+        for (int i = 0; i < script.SpawnList.Length; i++)
         {
             Debug.Log("S");
 
-            script.SpwawnList[i].GetComponent<SpawnerEnemy>().Stop = false;
+            script.SpawnList[i].GetComponent<SpawnerEnemy>().Stop = false;
 
         }
         script.Script_Character.HabilidadWActiva = false;

@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
     GameObject[] enemyList;
     List<GameObject> enemyListAreaR;
     List<GameObject> enemyListAreaL;
-    GameObject[] spwawnList;
+    GameObject[] spawnList;
 
     public GameObject habilidadWareaR;
     public GameObject habilidadWareaL;
@@ -89,10 +89,10 @@ public class GameManager : MonoBehaviour
         get { return enemyList; }
     }
     
-    public GameObject[] SpwawnList
+    public GameObject[] SpawnList
     {
-        set { spwawnList = value; }
-        get { return spwawnList; }
+        set { spawnList = value; }
+        get { return spawnList; }
     }
     
     
