@@ -57,9 +57,9 @@ public class lineas : MonoBehaviour
     {
         Debug.Log("addforce");
         // Iterate a copy because Destroy and other callbacks may touch items during the loop.
-        GameObject[] _children = items.ToArray();
+        GameObject[] enemigos = items.ToArray();
 
-        foreach (var item in _children)
+        foreach (var item in enemigos)
 
         {
             Debug.Log("for");
