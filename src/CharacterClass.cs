@@ -221,7 +221,7 @@ public static class CharacterClass
             script.SpawnList[i].GetComponent<SpawnerEnemy>().Stop = true;
 
         }
-        script.Script_Character.HabilidadWActiva = true;
+        script.Script_Character.HabilidadSActiva = true;
     }
     /// <summary>
     /// Undoes habilidadSFun. The lists are fetched again, so enemies spawned during the freeze also
@@ -251,7 +251,7 @@ public static class CharacterClass
             script.SpawnList[i].GetComponent<SpawnerEnemy>().Stop = false;
 
         }
-        script.Script_Character.HabilidadWActiva = false;
+        script.Script_Character.HabilidadSActiva = false;
     }
     #endregion
 }

@@ -41,7 +41,7 @@ public class CharacterScript : MonoBehaviour
 
 
 
-    bool habilidadWActiva;
+    bool habilidadSActiva;
 
     bool habilidadWAtaque;
 
@@ -68,7 +68,7 @@ public class CharacterScript : MonoBehaviour
     public GameObject LineaLeft { get => lineaLeft; set => lineaLeft = value; }
     public AudioClip[] Golpes { get => golpes; set => golpes = value; }
     public GameManager GameManager { get => gameManager; set => gameManager = value; }
-    public bool HabilidadWActiva { get => habilidadWActiva; set => habilidadWActiva = value; }
+    public bool HabilidadSActiva { get => habilidadSActiva; set => habilidadSActiva = value; }
 
     void Start()
     {
@@ -114,11 +114,11 @@ public class CharacterScript : MonoBehaviour
         if (!anim.GetBool("IsDead"))
         {
             CharacterClass.movCharacter(anim, this.gameObject, characterScript);
-            //-----------------   Accion de habilidad de linea W -------------------
+            //-----------------   Accion de habilidad S -------------------
 
-            if (habilidadWActiva)
+            if (habilidadSActiva)
             {
-                // The W ability ends on a countdown rather than an animation event; the timer is
+                // The S freeze ends on a countdown rather than an animation event; the timer is
                 // only advanced while alive and active.
                 tiempoSalidaHabilidadWPriv -= Time.deltaTime;
 
@@ -128,7 +128,7 @@ public class CharacterScript : MonoBehaviour
                     // from the full inspector time.
                     CharacterClass.finHabilidadSFun(gameManager);
                     tiempoSalidaHabilidadWPriv = tiempoSalidaHabilidadW;
-                    habilidadWActiva = false;
+                    habilidadSActiva = false;
                 }
             }
 
